@@ -47,7 +47,7 @@ public static class Program
             case "call":
                 var script = UnityEngine.Object.FindObjectOfType(typeof(GameLogicScript).Assembly.GetType(words[1], true));
                 if (script == null) throw new ArgumentException("no " + words[1] + " in the scene");
-                script.GetType().GetMethod(words[2]).Invoke(script, words.Skip(3).ToArray());
+                (script.GetType().GetMethod(words[2]) ?? throw new ArgumentException("no method " + words[2])).Invoke(script, words.Skip(3).ToArray());
                 break;
             case "show":
                 Show(string.Join(" ", words.Skip(1)));

@@ -145,6 +145,7 @@ public class JobTests : IDisposable
         foreach (var ball in new[] { "Ball", "Ball2" }) GameObject.Find(ball).transform.position = new Vector3(40, 2.5f, 0);
         Engine.Frame();
         Assert.True(blocks[0] == null);
+        Assert.Null(GameObject.Find("GemPrefab(0)"));
         Assert.True(GameObject.Find("BlockPrefab(10)").transform.position.x > blocks[9].transform.position.x);
     }
 

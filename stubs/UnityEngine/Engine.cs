@@ -67,11 +67,11 @@ namespace UnityEngine
         // One frame: 1/60 s of real time and timeScale/60 s of game time.
         public static void Frame()
         {
+            foreach (var m in Scripts()) if (!m.started && Alive(m)) { m.started = true; Call(m, "Start"); }
             frame++;
             double dt = Time.timeScale / 60.0;
             gameTime += dt;
             realTime += 1 / 60.0;
-            foreach (var m in Scripts()) if (!m.started && Alive(m)) { m.started = true; Call(m, "Start"); }
             Physics2D.Step((float)dt);
             foreach (var m in Scripts()) if (m.started && Alive(m)) Call(m, "Update");
             foreach (var t in invokes.ToArray())
