@@ -138,6 +138,12 @@ public class BlockGeneratorScript : MonoBehaviour
                 CreateBlocks();
             }
         }
+        else
+        {
+            // A ceiling block removed by a floor block's raycast leaves its slot empty; a new block
+            // takes its place, keeping ten ahead.
+            CreateBlocks();
+        }
     }
 
 }

@@ -124,9 +124,7 @@ public class BlockScript : MonoBehaviour
 
     public void DestroySprite()
     {
-        // Looks the effect up by name; several copies of "+1" share the same clone name, so Find
-        // may return a different one.
-        Destroy(GameObject.Find(temp.name));
+        Destroy(temp);
     }
 
 }

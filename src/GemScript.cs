@@ -68,6 +68,6 @@ public class GemScript : MonoBehaviour
     public void DestroySprite()
     {
         Debug.Log(temp.gameObject);
-        Destroy(GameObject.Find(temp.name));
+        Destroy(temp);
     }
 }

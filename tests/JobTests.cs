@@ -175,6 +175,9 @@ public class JobTests : IDisposable
         ceiling.transform.position = new Vector3(At("BlockPrefab(0)").x, ceiling.transform.position.y, 0);
         Engine.Frame();
         Assert.True(ceiling == null);
+        foreach (var ball in new[] { "Ball", "Ball2" }) GameObject.Find(ball).transform.position = new Vector3(40, 2.5f, 0);
+        Engine.Frames(2);
+        Assert.NotNull(GameObject.Find("BlockPrefab(11)"));
     }
 
     [Fact]
