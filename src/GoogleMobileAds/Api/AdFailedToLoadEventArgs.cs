@@ -6,7 +6,7 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public AdFailedToLoadEventArgs() : base() {}
+        public AdFailedToLoadEventArgs() {}
         public string Message { get; set; }
     }
 }
