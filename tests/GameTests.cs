@@ -1,4 +1,4 @@
-// One test a job of ../shared/jobs.md, through the scene that the example builds, then the rules.
+// One test for each thing the game does, through the scene that the example builds, then its rules.
 using System;
 using System.IO;
 using System.Linq;
@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests : IDisposable
+public class GameTests : IDisposable
 {
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
@@ -17,7 +17,7 @@ public class JobTests : IDisposable
     GameLogicScript Game { get { return GameLogicScript.Instance; } }
     string Said { get { return output.ToString(); } }
 
-    public JobTests()
+    public GameTests()
     {
         Application.persistentDataPath = Application.temporaryCachePath = folder;
         Screen.width = 1080;
