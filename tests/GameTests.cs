@@ -43,7 +43,7 @@ public class GameTests : IDisposable
 
     static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
     static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
-    static void Call<T>(Action<T> action) where T : class { action((T)(object)UnityEngine.Object.FindObjectOfType(typeof(T))); }
+    static void Call<T>(Action<T> action) where T : UnityEngine.Object { action((T)UnityEngine.Object.FindObjectOfType(typeof(T))); }
 
     static void RunUntil(Func<bool> done)
     {
