@@ -67,7 +67,7 @@ public class GemScript : MonoBehaviour
 
     public void DestroySprite()
     {
-        Debug.Log(temp.gameObject);
+        Debug.Log(temp);
         Destroy(temp);
     }
 }
